@@ -118,5 +118,24 @@ namespace UnityFramework.EventSystems
         {
             UnityEngine.EventSystems.ExecuteEvents.Execute<T>(root, eventData, callbackFunction);
         }
+
+
+        /**
+         * The same walks called on the GameObject itself, with no event data.
+         */
+        public static void ExecuteDown<T>(this GameObject root, UnityEngine.EventSystems.ExecuteEvents.EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            ExecuteDown<T>(root, null, callbackFunction);
+        }
+
+        public static void ExecuteAcrossAndDown<T>(this GameObject root, UnityEngine.EventSystems.ExecuteEvents.EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            ExecuteAcrossAndDown<T>(root, null, callbackFunction);
+        }
+
+        public static void ExecuteUp<T>(this GameObject root, UnityEngine.EventSystems.ExecuteEvents.EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            ExecuteUp<T>(root, null, callbackFunction);
+        }
     }
 }

@@ -108,7 +108,7 @@ namespace UnityFramework.Rendering
                 string filePath = string.Format("{0}/Screenshots/SwordsAndShadows.png", Application.dataPath);
 
                 File.WriteAllBytes(filePath, bytes);
-                Debug.Log(string.Format("Took screenshot: {0}", filePath));
+                UnityEngine.Debug.Log(string.Format("Took screenshot: {0}", filePath));
                 Application.OpenURL(filePath);
             }
         }

@@ -21,7 +21,7 @@ namespace UnityFramework.GameObj.Actors
 			}
 			else
 			{
-				Debug.LogError("Could not find position on NavMesh!");
+				UnityEngine.Debug.LogError("Could not find position on NavMesh!");
 			}
 		}
 	}

@@ -1,0 +1,95 @@
+// Stand-in for the game engine's Animator: not the real engine. The clips are art and missing,
+// so a scene gives plain clips: a trigger, a length, events and state behaviours.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+    public class AnimationEvent
+    {
+        public float time;
+        public string functionName;
+        public int intParameter;
+        /// <summary>Whether the event passes intParameter to its method.</summary>
+        public bool hasParameter;
+    }
+
+    public class AnimationClip : Object
+    {
+        public float length = 1f;
+        public List<AnimationEvent> events = new List<AnimationEvent>();
+        public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
+    }
+
+    public struct AnimatorStateInfo
+    {
+        public float length;
+        public float normalizedTime;
+    }
+
+    public abstract class StateMachineBehaviour : ScriptableObject
+    {
+        public virtual void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+        public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex) { }
+    }
+
+    public class Animator : Behaviour
+    {
+        /// <summary>The clips, named by the trigger that plays them.</summary>
+        public List<AnimationClip> clips = new List<AnimationClip>();
+        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        readonly HashSet<string> triggers = new HashSet<string>();
+        [System.NonSerialized] AnimationClip playing;
+        [System.NonSerialized] float clipTime;
+        [System.NonSerialized] int nextEvent;
+
+        public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
+        public void SetFloat(string name, float value) => floats[name] = value;
+        public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
+        public void SetBool(string name, bool value) => bools[name] = value;
+        public bool GetTrigger(string name) => triggers.Contains(name);
+        public void ResetTrigger(string name) => triggers.Remove(name);
+        public string playingClip => playing?.name;
+
+        /// <summary>A trigger that names a clip plays it at once; any other stays set until reset.</summary>
+        public void SetTrigger(string name)
+        {
+            AnimationClip clip = clips.FirstOrDefault(c => c.name == name);
+            if (clip == null) { triggers.Add(name); return; }
+            triggers.Remove(name);
+            Exit();
+            playing = clip;
+            clipTime = 0f;
+            nextEvent = 0;
+            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateEnter(this, Info(), 0);
+        }
+
+        AnimatorStateInfo Info() => new AnimatorStateInfo { length = playing.length, normalizedTime = clipTime / playing.length };
+
+        void Exit()
+        {
+            AnimationClip clip = playing;
+            playing = null;
+            if (clip != null) foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateExit(this, new AnimatorStateInfo { length = clip.length, normalizedTime = 1f }, 0);
+        }
+
+        /// <summary>Sends the events that are due by SendMessage, then ends the clip at its length.</summary>
+        internal void Step(float deltaTime)
+        {
+            if (playing == null || !enabled) return;
+            AnimationClip clip = playing;
+            clipTime += deltaTime;
+            var due = clip.events.OrderBy(e => e.time).ToList();
+            while (playing == clip && nextEvent < due.Count && due[nextEvent].time <= clipTime)
+            {
+                AnimationEvent e = due[nextEvent++];
+                gameObject.SendMessage(e.functionName, e.hasParameter ? e.intParameter : null);
+            }
+            if (playing != clip) return;
+            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateUpdate(this, Info(), 0);
+            if (clipTime >= clip.length) Exit();
+        }
+    }
+}

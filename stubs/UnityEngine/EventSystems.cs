@@ -1,0 +1,94 @@
+// Stand-in for the game engine's event system and UI: not the real engine.
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler { }
+
+    public class BaseEventData
+    {
+        public BaseEventData(EventSystem eventSystem) { }
+    }
+
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        static List<T> Handlers<T>(GameObject target) =>
+            target == null ? new List<T>() : target.components.OfType<T>().Where(c => c is not Behaviour b || b.isActiveAndEnabled).ToList();
+
+        /// <summary>Calls each active and enabled component of type T on the object.</summary>
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            List<T> handlers = Handlers<T>(target);
+            foreach (T handler in handlers) functor(handler, eventData);
+            return handlers.Count > 0;
+        }
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler => Handlers<T>(go).Count > 0;
+    }
+
+    public class EventSystem : MonoBehaviour
+    {
+        public static EventSystem current { get; set; }
+        public GameObject currentSelectedGameObject { get; private set; }
+
+        void OnEnable() => current = this;
+
+        public void SetSelectedGameObject(GameObject selected) => currentSelectedGameObject = selected;
+    }
+
+    /// <summary>Clicks the selected button on the frame its submit button goes down.</summary>
+    public class StandaloneInputModule : MonoBehaviour
+    {
+        public string submitButton { get; set; } = "Submit";
+        public string cancelButton { get; set; } = "Cancel";
+
+        void Update()
+        {
+            GameObject selected = EventSystem.current?.currentSelectedGameObject;
+            UI.Button button = selected == null ? null : selected.GetComponent<UI.Button>();
+            if (Input.GetButtonDown(submitButton) && button != null && button.isActiveAndEnabled && button.interactable) button.onClick.Invoke();
+        }
+    }
+}
+
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text { get; set; } = "";
+        public Color color { get; set; } = Color.white;
+    }
+
+    public class Button : Behaviour
+    {
+        public bool interactable { get; set; } = true;
+        public Events.UnityEvent onClick { get; set; } = new Events.UnityEvent();
+    }
+}
+
+namespace UnityEngine.Events
+{
+    public delegate void UnityAction();
+
+    public class UnityEvent
+    {
+        readonly List<UnityAction> listeners = new List<UnityAction>();
+        public void AddListener(UnityAction call) => listeners.Add(call);
+        public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    /// <summary>The host builds its one scene itself; this holds the engine's scene namespace for the game's using directives.</summary>
+    public static class SceneManager { }
+}
+
+namespace UnityEngine.Assertions
+{
+    /// <summary>Holds the engine's assertion namespace for the game's using directives.</summary>
+    public static class Assert { }
+}
