@@ -41,7 +41,7 @@ namespace UnityEngine
             copy.transform.localPosition = position ?? source.transform.position;
             copy.transform.localRotation = rotation ?? source.transform.rotation;
             foreach (var pair in map)
-                if (pair.Key is Component from)
+                if (pair.Key is Component from && from is not Transform)
                     CopyFields(from, (Component)pair.Value, map);
             Host.Activate(copy);
             return original is GameObject ? copy : (Object)map[original];
@@ -75,7 +75,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     bool engine = t.Assembly == typeof(Object).Assembly || t.Namespace?.StartsWith("FMOD") == true;
-                    if (f.IsNotSerialized || !(engine || f.IsPublic)) continue;
+                    if (f.Attributes.HasFlag(FieldAttributes.NotSerialized) || !(engine || f.IsPublic)) continue;
                     f.SetValue(to, Repoint(f.GetValue(from), map));
                 }
         }

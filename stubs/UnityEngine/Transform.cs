@@ -82,5 +82,7 @@ namespace UnityEngine
 
         public void LookAt(Vector3 worldPosition, Vector3 worldUp) => rotation = Quaternion.LookRotation(worldPosition - position, worldUp);
         public void LookAt(Vector3 worldPosition) => LookAt(worldPosition, Vector3.up);
+
+        public Transform Find(string childName) => children.Find(c => c.name == childName && !c.destroyed);
     }
 }

@@ -9,7 +9,7 @@ namespace UnityFramework.GameObj.Coroutines
 		public Renderer renderer;
 		private Collider collider;
 
-		public void Start()
+		public void Awake()
 		{
 			collider = GetComponent<CharacterController>();
 		}
