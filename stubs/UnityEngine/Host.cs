@@ -24,6 +24,9 @@ namespace UnityEngine
         /// <summary>An asset: an object the scene does not run, which Instantiate copies into it.</summary>
         public static GameObject Prefab(string name) => new GameObject(name) { isAsset = true };
 
+        /// <summary>Holds an axis or button (a key as "key F1", a mouse button as "mouse 1") at a value; 0 lets go.</summary>
+        public static void Hold(string name, float value) => Input.held[name] = value;
+
         /// <summary>Empties the scene and resets time and input.</summary>
         public static void Clear()
         {
@@ -187,10 +190,10 @@ namespace UnityEngine
                 {
                     switch (w[0])
                     {
-                        case "hold": Input.held[w[1]] = float.Parse(w[2], CultureInfo.InvariantCulture); break;
-                        case "press": Input.held[w[1]] = 1; Play(0); Input.held[w[1]] = 0; break;
-                        case "key": Enum.Parse<KeyCode>(w[1]); Input.held["key " + w[1]] = 1; Play(0); Input.held["key " + w[1]] = 0; break;
-                        case "mouse": Input.held["mouse " + int.Parse(w[1])] = w[2] == "1" ? 1 : 0; break;
+                        case "hold": Hold(w[1], float.Parse(w[2], CultureInfo.InvariantCulture)); break;
+                        case "press": Hold(w[1], 1); Play(0); Hold(w[1], 0); break;
+                        case "key": Hold("key " + Enum.Parse<KeyCode>(w[1]), 1); Play(0); Hold("key " + w[1], 0); break;
+                        case "mouse": Hold("mouse " + int.Parse(w[1]), w[2] == "1" ? 1 : 0); break;
                         case "click":
                             var button = Required(w[1]).GetComponent<UI.Button>();
                             if (button == null || !button.isActiveAndEnabled || !button.interactable) output.WriteLine($"{w[1]} is not a button that can be clicked now");
