@@ -1,0 +1,162 @@
+using System.Linq;
+using UnityEngine;
+using UnityFramework.GameObj.Actors;
+using UnityFramework.GameObj.Terrain;
+using UnityFramework.Input;
+using Xunit;
+
+namespace UnityFramework.Tests
+{
+    public class GameFlowTests : GameTest
+    {
+        Vector3 WalkForward(float seconds)
+        {
+            Vector3 start = player.transform.position;
+            Host.Hold("MoveVertical", 1);
+            Run(seconds);
+            Host.Hold("MoveVertical", 0);
+            return player.transform.position - start;
+        }
+
+        [Fact]
+        public void TheTitleScreenOpensFrozenWithMenuLighting()
+        {
+            Assert.True(ui.mainMenuUIState.isEnabled);
+            Assert.Equal(0, Time.timeScale);
+            Assert.Equal(65, System.MathF.Round(GameObject.Find("Game/Light").transform.eulerAngles.x));
+            Assert.False(GameObject.Find("Game/MiniMap").GetComponent<UnityEngine.Camera>().enabled);
+            Assert.False(GameObject.Find("Game/UI/GamePanel/Health").activeSelf);
+            Assert.Equal(Vector3.zero, WalkForward(0.5f));
+        }
+
+        [Fact]
+        public void ANewGameRunsWithTheGamePanelResetCountsAndInput()
+        {
+            player.GetComponent<Inventory>().gemCount = 4;
+            StartGame();
+
+            Assert.True(ui.gameUIState.isEnabled && !ui.mainMenuUIState.isEnabled);
+            Assert.Equal(1, Time.timeScale);
+            Assert.Equal(("2", "0", "04:59"), (Text("Health"), Text("Gems"), Text("Time")));
+            Assert.True(GameObject.Find("Game/MiniMap").GetComponent<UnityEngine.Camera>().enabled);
+            Assert.Contains("event:/UI/Positive", sounds.ToString());
+            Assert.True(WalkForward(0.5f).z > 2f);
+        }
+
+        [Fact]
+        public void TheStartButtonPausesAndResumes()
+        {
+            StartGame();
+
+            Press(Axis.Start);
+            Assert.True(ui.pauseUIState.isEnabled);
+            Assert.Equal(0, Time.timeScale);
+            Assert.Equal(Vector3.zero, WalkForward(0.3f));
+
+            Press(Axis.Start);
+            Assert.True(ui.gameUIState.isEnabled);
+            Assert.Equal(1, Time.timeScale);
+            Assert.True(WalkForward(0.3f).z > 1f);
+            Assert.Contains("event:/UI/Negative", sounds.ToString());
+        }
+
+        [Fact]
+        public void LosingAllHealthEndsTheGameAndContinueRespawns()
+        {
+            StartGame();
+            WalkForward(0.5f);
+            PlayerHealth.ApplyDamage(1);
+            Run(0.6f);
+            PlayerHealth.ApplyDamage(1);
+
+            Assert.True(ui.gameOverUIState.isEnabled);
+            Assert.Equal(Vector3.zero, WalkForward(0.3f));
+
+            Host.Hold(Axis.Submit, 1);
+            Run(Step);
+            Host.Hold(Axis.Submit, 0);
+            Assert.True(ui.gameUIState.isEnabled);
+            Assert.Equal(Vector3.zero, player.transform.position);
+            Assert.Equal("2", Text("Health"));
+        }
+
+        [Fact]
+        public void RunningOutOfTimeShowsTimeUp()
+        {
+            GameObject.Find("Game/Stopwatch").GetComponent<GameObj.Coroutines.Stopwatch>().maxMinutes = 0;
+            StartGame();
+
+            Assert.True(ui.timeUpUIState.isEnabled);
+            Assert.Equal("00:00", Text("Time"));
+            Assert.Equal(Vector3.zero, WalkForward(0.3f));
+        }
+
+        [Fact]
+        public void ExitToTitleFreezesTheGameAndRemovesTheMap()
+        {
+            StartGame();
+            Press(Axis.Start);
+            ui.ExitToTitleScreen();
+            Run(Step);
+
+            Assert.True(ui.mainMenuUIState.isEnabled);
+            Assert.Equal(0, Time.timeScale);
+            Assert.Equal(0, map.transform.childCount);
+            Assert.False(GameObject.Find("Game/MiniMap").GetComponent<UnityEngine.Camera>().enabled);
+            Assert.Equal(65, System.MathF.Round(GameObject.Find("Game/Light").transform.eulerAngles.x));
+        }
+
+        [Fact]
+        public void TheCreditsOpenFromTheMenuAndGoBack()
+        {
+            GameObject.Find("Game/UI/MainMenu/Credits").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+            Assert.True(ui.creditsUIState.isEnabled && GameObject.Find("Game/UI/Credits/Back").activeInHierarchy);
+
+            Press(Axis.Submit);
+            Assert.True(ui.mainMenuUIState.isEnabled && !GameObject.Find("Game/UI/Credits/Back").activeInHierarchy);
+        }
+
+        [Fact]
+        public void ANewGamesMapLinesUpTilesAndPortalWithThePlayerFollowedAtItsStart()
+        {
+            StartGame();
+            Run(1f);
+
+            Transform[] pieces = map.transform.Cast<Transform>().ToArray();
+            Assert.Equal(map.numberOfTiles + 1, pieces.Length);
+            Assert.All(pieces.Select((p, i) => (p, i)), x => Assert.True(x.p.position == Vector3.forward * map.tileLength * (x.i + 1)));
+            Assert.NotNull(pieces.Last().GetComponent<Portal>());
+            Assert.Equal(player.transform, GameObject.Find("Game/Camera").GetComponent<Rendering.Camera>().target);
+            Assert.Equal(player.transform.position.z, GameObject.Find("Game/Audio").transform.position.z, 3);
+        }
+
+        [Fact]
+        public void ThePortalStartsTheNextMapWhereItStandsAndKeepsThePlayer()
+        {
+            StartGame("ContainerTile");
+            Vector3 portal = map.transform.GetChild(map.numberOfTiles).position;
+            player.transform.position = portal;
+            Run(Step * 3);
+
+            Assert.Equal(portal, player.transform.position);
+            Transform[] pieces = map.transform.Cast<Transform>().ToArray();
+            Assert.Equal(map.numberOfTiles + 1, pieces.Length);
+            Assert.True(pieces[0].position == portal + Vector3.forward * map.tileLength);
+        }
+
+        [Fact]
+        public void DestroyMapLeavesNothingOfTheMap()
+        {
+            StartGame("MausoleumTile");
+            player.transform.position = map.transform.GetChild(0).position;
+            Run(0.5f);
+            AgentMove enemy = map.GetComponentInChildren<AgentMove>();
+            Assert.NotNull(enemy);
+
+            map.DestroyMap();
+            Run(Step);
+            Assert.Equal(0, map.transform.childCount);
+            Assert.True(enemy == null);
+        }
+    }
+}
