@@ -278,7 +278,7 @@ namespace Game
         {
             GameObject tile = Tile("ContainerTile");
             var container = Child(tile, "Container");
-            container.transform.localPosition = new Vector3(0, 0, -4);
+            container.transform.localPosition = new Vector3(0, 0.5f, -4);
             Box(container, new Vector3(1, 1, 1)).AddComponent<MeshEffects>();
             container.AddComponent<MeshCollider>();
             container.AddComponent<AnimatorController>();

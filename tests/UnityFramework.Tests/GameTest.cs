@@ -16,6 +16,7 @@ namespace UnityFramework.Tests
         protected readonly UIController ui;
         protected readonly MapGenerator map;
         protected readonly GameObject player;
+        protected readonly GameObject enemyPrefab;
 
         protected GameTest()
         {
@@ -23,6 +24,7 @@ namespace UnityFramework.Tests
             ui = game.GetComponentInChildren<UIController>();
             map = game.GetComponentInChildren<MapGenerator>();
             player = GameObject.Find("Game/Player");
+            enemyPrefab = map.tilePrefabs.Select(t => t.transform.Find("Mausoleum")).First(m => m != null).GetComponent<Mausoleum>().enemyPrefab;
             Run(0.1f);
         }
 
@@ -37,12 +39,9 @@ namespace UnityFramework.Tests
 
         protected Health PlayerHealth => player.GetComponentInChildren<Health>();
 
-        protected GameObject EnemyPrefab =>
-            map.tilePrefabs.Select(t => t.transform.Find("Mausoleum")).First(m => m != null).GetComponent<Mausoleum>().enemyPrefab;
-
         protected GameObject SpawnEnemy(Vector3 position)
         {
-            GameObject enemy = Object.Instantiate(EnemyPrefab, position, Quaternion.LookRotation(player.transform.position - position));
+            GameObject enemy = Object.Instantiate(enemyPrefab, position, Quaternion.LookRotation(player.transform.position - position));
             enemy.transform.SetParent(map.transform);
             return enemy;
         }
