@@ -25,7 +25,7 @@ namespace UnityEngine
         public static GameObject Prefab(string name) => new GameObject(name) { isAsset = true };
 
         /// <summary>Holds an axis or button (a key as "key F1", a mouse button as "mouse 1") at a value; 0 lets go.</summary>
-        public static void Hold(string name, float value) => Input.held[name] = value;
+        public static void Hold(string name, float value) => Input.Set(name, value);
 
         /// <summary>Empties the scene and resets time and input.</summary>
         public static void Clear()
@@ -34,9 +34,7 @@ namespace UnityEngine
             roots.Clear();
             destroyQueue.Clear();
             exceptions.Clear();
-            Input.held.Clear();
-            Input.BeginFrame();
-            Input.BeginFrame();
+            Input.Clear();
             Physics.Clear();
             Time.timeScale = 1f;
             Time.time = 0f;

@@ -19,17 +19,23 @@ namespace UnityEngine
     /// <summary>Axes, buttons, keys and mouse buttons are held at the values the host sets.</summary>
     public static class Input
     {
-        internal static readonly Dictionary<string, float> held = new Dictionary<string, float>();
-        static readonly HashSet<string> heldLastFrame = new HashSet<string>(), down = new HashSet<string>();
+        static readonly Dictionary<string, float> held = new Dictionary<string, float>();
+        static readonly HashSet<string> pressed = new HashSet<string>(), down = new HashSet<string>();
+
+        /// <summary>A value going from 0 to held counts as pressed on the next frame.</summary>
+        internal static void Set(string name, float value)
+        {
+            if (value != 0 && GetAxisRaw(name) == 0) pressed.Add(name);
+            held[name] = value;
+        }
+
+        internal static void Clear() { held.Clear(); pressed.Clear(); down.Clear(); }
 
         internal static void BeginFrame()
         {
             down.Clear();
-            foreach (var pair in held)
-                if (pair.Value != 0 && !heldLastFrame.Contains(pair.Key)) down.Add(pair.Key);
-            heldLastFrame.Clear();
-            foreach (var pair in held)
-                if (pair.Value != 0) heldLastFrame.Add(pair.Key);
+            down.UnionWith(pressed);
+            pressed.Clear();
         }
 
         public static float GetAxis(string axisName) => GetAxisRaw(axisName);

@@ -219,5 +219,20 @@ namespace UnityFramework.Tests
             Assert.NotNull(mausoleum.GetComponentInChildren<ContainerExplosion>());
             Assert.Equal(3, mausoleum.GetComponentsInChildren<Gem>().Length);
         }
+
+        [Fact]
+        public void TheAttackClipPlaysItsSoundAndLeavingItEarlyDisablesTheWeapon()
+        {
+            StartGame();
+            var weapon = player.transform.Find("Weapon");
+
+            Press(Axis.Attack);
+            Assert.Contains("event:/Weapons/Swing", sounds.ToString());
+            Run(0.2f);
+            Assert.True(weapon.GetComponent<MeshCollider>().enabled && weapon.GetComponent<TrailRenderer>().enabled);
+
+            player.GetComponent<AnimatorController>().TriggerImpactAnimation();
+            Assert.False(weapon.GetComponent<MeshCollider>().enabled || weapon.GetComponent<TrailRenderer>().enabled);
+        }
     }
 }

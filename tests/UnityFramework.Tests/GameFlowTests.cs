@@ -158,5 +158,31 @@ namespace UnityFramework.Tests
             Assert.Equal(0, map.transform.childCount);
             Assert.True(enemy == null);
         }
+
+        [Fact]
+        public void TheStopwatchCountsDownInWallClockTime()
+        {
+            StartGame();
+            Assert.Equal("04:59", Text("Time"));
+
+            System.Threading.Thread.Sleep(1100);
+            Run(0.2f);
+            Assert.Equal("04:58", Text("Time"));
+        }
+
+        [Fact]
+        public void TheMiniMapFollowsTheCamerasPointAndYawFromAbove()
+        {
+            StartGame();
+            Host.Hold(Axis.CameraHorizontal, 1);
+            Host.Hold("MoveVertical", 1);
+            Run(0.5f);
+            Transform miniMap = GameObject.Find("Game/MiniMap").transform;
+            var camera = GameObject.Find("Game/Camera").GetComponent<Rendering.Camera>();
+
+            Assert.Equal((30f, 90f), (miniMap.position.y, System.MathF.Round(miniMap.eulerAngles.x)));
+            Assert.Equal(camera.targetPosition.z, miniMap.position.z, 3);
+            Assert.Equal(camera.transform.eulerAngles.y, miniMap.eulerAngles.y, 1);
+        }
     }
 }
