@@ -232,6 +232,8 @@ namespace Game
                 (0.25f, "EnableWeaponCollider", 2), (0.3f, "JumpImpactEffect", null), (0.3f, "JumpImpactSFX", null), (0.5f, "DisableWeaponCollider", null),
                 (0.55f, "DisableWeaponTrail", null));
             jumpAttack.behaviours = Swing("event:/Weapons/HeavySwing");
+            AnimationClip finalImpact = Clip("FinalImpact", 1.5f, (0.5f, "FallImpactEffect", null), (1f, "DeathEffectSFX", null), (1.2f, "DeathEffect", null));
+            finalImpact.interruptible = false;
             return new List<AnimationClip>
             {
                 attack, jumpAttack,
@@ -240,7 +242,7 @@ namespace Game
                 Clip("JumpRight", 0.4f, (0f, "JumpRight", null), (0.3f, "JumpImpactSFX", null)),
                 Clip("JumpLeft", 0.4f, (0f, "JumpLeft", null), (0.3f, "JumpImpactSFX", null)),
                 Clip("Impact", 0.3f),
-                Clip("FinalImpact", 1.5f, (0.5f, "FallImpactEffect", null), (1f, "DeathEffectSFX", null), (1.2f, "DeathEffect", null)),
+                finalImpact,
                 Clip("Intro", 1f, (0.6f, "FallImpactEffect", null)),
             };
         }

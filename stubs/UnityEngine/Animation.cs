@@ -17,6 +17,8 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length = 1f;
+        /// <summary>Whether another trigger's clip may cut this one short; a death clip has no way out.</summary>
+        public bool interruptible = true;
         public List<AnimationEvent> events = new List<AnimationEvent>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
     }
@@ -53,11 +55,11 @@ namespace UnityEngine
         public void ResetTrigger(string name) => triggers.Remove(name);
         public string playingClip => playing?.name;
 
-        /// <summary>A trigger that names a clip plays it at once; any other stays set until reset.</summary>
+        /// <summary>A trigger that names a clip plays it at once, unless the playing clip cannot be cut short; any other stays set until reset.</summary>
         public void SetTrigger(string name)
         {
             AnimationClip clip = clips.FirstOrDefault(c => c.name == name);
-            if (clip == null) { triggers.Add(name); return; }
+            if (clip == null || playing != null && !playing.interruptible) { triggers.Add(name); return; }
             triggers.Remove(name);
             Exit();
             playing = clip;

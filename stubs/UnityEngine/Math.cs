@@ -64,7 +64,8 @@ namespace UnityEngine
             float angle = MathF.Acos(Mathf.Clamp(Dot(na, nb), -1f, 1f));
             if (angle < 1e-4f) return Lerp(a, b, t);
             Vector3 axis = Cross(na, nb);
-            if (axis.sqrMagnitude < 1e-10f) axis = MathF.Abs(na.y) < 0.99f ? Cross(na, up) : Cross(na, right);
+            if (axis.sqrMagnitude < 1e-10f) axis = up - na * Dot(na, up);
+            if (axis.sqrMagnitude < 1e-6f) axis = Cross(na, right);
             Vector3 dir = Quaternion.AngleAxis(angle * t * Mathf.Rad2Deg, axis.normalized) * na;
             return dir * (la + (lb - la) * t);
         }

@@ -202,6 +202,7 @@ namespace UnityEngine
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
         public T[] GetComponentsInChildren<T>() => gameObject.GetComponentsInChildren<T>();
+        public override string ToString() => $"{gameObject.name} ({GetType().Name})";
     }
 
     public class Behaviour : Component

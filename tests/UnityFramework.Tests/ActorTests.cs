@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityFramework.GameObj.Actors;
 using UnityFramework.GameObj.Actors.MoveStates;
 using UnityFramework.Lights;
+using UnityFramework.Misc;
 using UnityFramework.Rendering.CameraStates;
 using Xunit;
 
@@ -49,6 +50,7 @@ namespace UnityFramework.Tests
             Assert.False(health.isAlive);
             Assert.Equal("FinalImpact", animator.playingClip);
             health.ApplyDamage(1);
+            enemy.GetComponent<AnimatorController>().TriggerAttackAnimation();
             Assert.Equal("FinalImpact", animator.playingClip);
 
             Run(1.3f);
