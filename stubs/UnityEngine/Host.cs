@@ -197,7 +197,9 @@ namespace UnityEngine
                             if (button == null || !button.isActiveAndEnabled || !button.interactable) output.WriteLine($"{w[1]} is not a button that can be clicked now");
                             else button.onClick.Invoke();
                             break;
-                        case "send": Required(w[1]).SendMessage(w[2], w.Length > 3 ? int.Parse(w[3]) : null); break;
+                        case "send":
+                            if (!Required(w[1]).Deliver(w[2], w.Length > 3 ? int.Parse(w[3]) : null)) output.WriteLine($"no component of {w[1]} answers {w[2]}");
+                            break;
                         case "wait": Play(double.Parse(w[1], CultureInfo.InvariantCulture)); break;
                         case "show": output.Write(Show()); break;
                         case "inspect": output.Write(Inspect(Required(w[1]))); break;

@@ -174,11 +174,15 @@ namespace UnityEngine
         }
 
         /// <summary>Calls the method of that name on every component of this object that has it.</summary>
-        public void SendMessage(string methodName, object value = null)
+        public void SendMessage(string methodName, object value = null) => Deliver(methodName, value);
+
+        internal bool Deliver(string methodName, object value)
         {
+            bool answered = false;
             foreach (Component c in components.ToArray())
                 if (c is MonoBehaviour)
-                    Host.Invoke(c, methodName, value == null ? null : new[] { value });
+                    answered |= Host.Invoke(c, methodName, value == null ? null : new[] { value });
+            return answered;
         }
 
         /// <summary>A path from a root, such as "Game/UI/Panel".</summary>
