@@ -23,7 +23,7 @@ namespace UnityEngine.AI
         public float speed { get; set; } = 3.5f;
         public float stoppingDistance { get; set; }
         public float radius { get; set; } = 0.5f;
-        public bool isStopped { get; set; }
+        bool isStopped;
         Vector3 target;
         bool hasDestination;
         public Vector3 destination { get => target; set { target = value; hasDestination = true; } }

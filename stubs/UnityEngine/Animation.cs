@@ -23,11 +23,7 @@ namespace UnityEngine
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
     }
 
-    public struct AnimatorStateInfo
-    {
-        public float length;
-        public float normalizedTime;
-    }
+    public struct AnimatorStateInfo { }
 
     public abstract class StateMachineBehaviour : ScriptableObject
     {
@@ -65,16 +61,14 @@ namespace UnityEngine
             playing = clip;
             clipTime = 0f;
             nextEvent = 0;
-            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateEnter(this, Info(), 0);
+            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
         }
-
-        AnimatorStateInfo Info() => new AnimatorStateInfo { length = playing.length, normalizedTime = clipTime / playing.length };
 
         void Exit()
         {
             AnimationClip clip = playing;
             playing = null;
-            if (clip != null) foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateExit(this, new AnimatorStateInfo { length = clip.length, normalizedTime = 1f }, 0);
+            if (clip != null) foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateExit(this, new AnimatorStateInfo(), 0);
         }
 
         /// <summary>Sends the events that are due by SendMessage, then ends the clip at its length.</summary>
@@ -90,7 +84,7 @@ namespace UnityEngine
                 gameObject.SendMessage(e.functionName, e.hasParameter ? e.intParameter : null);
             }
             if (playing != clip) return;
-            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateUpdate(this, Info(), 0);
+            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateUpdate(this, new AnimatorStateInfo(), 0);
             if (clipTime >= clip.length) Exit();
         }
     }

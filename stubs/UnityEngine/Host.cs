@@ -172,7 +172,7 @@ namespace UnityEngine
                 do
                 {
                     if (Application.targetFrameRate > 0)
-                        while (clock.Elapsed.TotalSeconds - last < 1.0 / Application.targetFrameRate) System.Threading.Thread.Sleep(0);
+                        while (clock.Elapsed.TotalSeconds - last < 1.0 / Application.targetFrameRate) System.Threading.Thread.Sleep(1);
                     double now = clock.Elapsed.TotalSeconds;
                     Frame((float)Math.Min(now - last, 0.1));
                     last = now;

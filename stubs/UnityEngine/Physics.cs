@@ -56,7 +56,6 @@ namespace UnityEngine
             }
         }
         internal override bool Overlaps(Collider other) => other is SphereCollider ? other.Overlaps(this) : base.Overlaps(other);
-        public bool isGrounded => transform.position.y <= 0f;
 
         /// <summary>Moves by the motion and stops at the ground.</summary>
         public void Move(Vector3 motion)

@@ -14,7 +14,7 @@ namespace UnityEngine
         public float orthographicSize { get; set; } = 5f;
         public float nearClipPlane { get; set; } = 0.3f;
         public float farClipPlane { get; set; } = 1000f;
-        public float aspect { get; set; } = 16f / 9f;
+        const float aspect = 16f / 9f;
         public RenderTexture targetTexture { get; set; }
 
         /// <summary>The enabled camera tagged MainCamera.</summary>
@@ -112,9 +112,7 @@ namespace UnityEngine
 
     public class RenderTexture : Object
     {
-        public int width { get; }
-        public int height { get; }
-        public RenderTexture(int width, int height, int depth) { this.width = width; this.height = height; }
+        public RenderTexture(int width, int height, int depth) { }
         public static RenderTexture active { get; set; }
     }
 

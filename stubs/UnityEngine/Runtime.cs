@@ -40,11 +40,9 @@ namespace UnityEngine
 
         public static float GetAxis(string axisName) => GetAxisRaw(axisName);
         public static float GetAxisRaw(string axisName) => held.TryGetValue(axisName, out float v) ? v : 0f;
-        public static bool GetButton(string buttonName) => GetAxisRaw(buttonName) != 0;
         public static bool GetButtonDown(string buttonName) => down.Contains(buttonName);
-        public static bool GetKey(KeyCode key) => GetButton("key " + key);
         public static bool GetKeyDown(KeyCode key) => GetButtonDown("key " + key);
-        public static bool GetMouseButton(int button) => GetButton("mouse " + button);
+        public static bool GetMouseButton(int button) => GetAxisRaw("mouse " + button) != 0;
     }
 
     public enum RuntimePlatform { OSXPlayer, WindowsPlayer, LinuxPlayer }
@@ -61,7 +59,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("warning: " + message);
         public static void LogError(object message) => Console.WriteLine("error: " + message);
     }
 }
