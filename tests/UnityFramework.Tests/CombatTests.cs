@@ -182,22 +182,23 @@ namespace UnityFramework.Tests
         }
 
         [Fact]
-        public void BurstGemsAreCollectedIntoTheCount()
+        public void GemsBurstFromAnExplosionAndAreCollectedIntoTheCount()
         {
-            StartGame("ContainerTile");
-            map.GetComponentInChildren<Container>().Open();
+            StartGame();
+            GameObject explosion = Object.Instantiate(mausoleumPrefab.containerExplosionPrefab, new Vector3(0, 0, 8), Quaternion.identity);
+            explosion.transform.SetParent(map.transform);
             Run(1.5f);
             Gem[] gems = map.GetComponentsInChildren<Gem>();
-            Assert.Equal(4, gems.Length);
-            Assert.Contains(gems, g => Vector3.Distance(g.transform.position, new Vector3(0, 0, 16)) > 0.5f);
+            Assert.Equal(3, gems.Length);
+            Assert.All(gems, g => Assert.True(Vector3.Distance(g.transform.position, new Vector3(0, 0, 8)) > 0.5f));
 
             foreach (Gem gem in gems)
             {
                 player.transform.position = gem.transform.position;
                 Run(0.5f);
             }
-            Assert.Equal(4, player.GetComponent<Inventory>().gemCount);
-            Assert.Equal("4", Text("Gems"));
+            Assert.Equal(3, player.GetComponent<Inventory>().gemCount);
+            Assert.Equal("3", Text("Gems"));
             Assert.Empty(map.GetComponentsInChildren<Gem>());
         }
 

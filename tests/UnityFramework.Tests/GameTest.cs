@@ -16,7 +16,7 @@ namespace UnityFramework.Tests
         protected readonly UIController ui;
         protected readonly MapGenerator map;
         protected readonly GameObject player;
-        protected readonly GameObject enemyPrefab;
+        protected readonly Mausoleum mausoleumPrefab;
 
         protected GameTest()
         {
@@ -24,7 +24,7 @@ namespace UnityFramework.Tests
             ui = game.GetComponentInChildren<UIController>();
             map = game.GetComponentInChildren<MapGenerator>();
             player = GameObject.Find("Game/Player");
-            enemyPrefab = map.tilePrefabs.Select(t => t.transform.Find("Mausoleum")).First(m => m != null).GetComponent<Mausoleum>().enemyPrefab;
+            mausoleumPrefab = map.tilePrefabs.Select(t => t.transform.Find("Mausoleum")).First(m => m != null).GetComponent<Mausoleum>();
             Run(0.1f);
         }
 
@@ -41,7 +41,7 @@ namespace UnityFramework.Tests
 
         protected GameObject SpawnEnemy(Vector3 position)
         {
-            GameObject enemy = Object.Instantiate(enemyPrefab, position, Quaternion.LookRotation(player.transform.position - position));
+            GameObject enemy = Object.Instantiate(mausoleumPrefab.enemyPrefab, position, Quaternion.LookRotation(player.transform.position - position));
             enemy.transform.SetParent(map.transform);
             return enemy;
         }
