@@ -55,6 +55,8 @@ namespace Game
 
             var ui = Child(game, "UI");
             var uiController = ui.AddComponent<UIController>();
+            (string, Action) exit = ("Exit", () => { uiController.PlayNegativeSFX(); uiController.ExitToTitleScreen(); });
+            (string, Action)[] continueOrExit = { ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }), exit };
             uiController.selectedSFX = "event:/UI/Selected";
             uiController.positiveSFX = "event:/UI/Positive";
             uiController.negativeSFX = "event:/UI/Negative";
@@ -67,14 +69,9 @@ namespace Game
             Add<GemUI>(Child(uiController.gameUIState.gameObject, "Gems"));
             Add<StopwatchUI>(Child(uiController.gameUIState.gameObject, "Time"));
             uiController.pauseUIState = Panel<PauseUIState>(ui, "Pause", "Paused",
-                ("Resume", () => { uiController.PlayNegativeSFX(); uiController.ReturnToGame(); }),
-                ("Exit", () => { uiController.PlayNegativeSFX(); uiController.ExitToTitleScreen(); }));
-            uiController.gameOverUIState = Panel<UIState>(ui, "GameOver", "Game over",
-                ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }),
-                ("Exit", () => { uiController.PlayNegativeSFX(); uiController.ExitToTitleScreen(); }));
-            uiController.timeUpUIState = Panel<UIState>(ui, "TimeUp", "Time up",
-                ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }),
-                ("Exit", () => { uiController.PlayNegativeSFX(); uiController.ExitToTitleScreen(); }));
+                ("Resume", () => { uiController.PlayNegativeSFX(); uiController.ReturnToGame(); }), exit);
+            uiController.gameOverUIState = Panel<UIState>(ui, "GameOver", "Game over", continueOrExit);
+            uiController.timeUpUIState = Panel<UIState>(ui, "TimeUp", "Time up", continueOrExit);
             uiController.creditsUIState = Panel<CreditsUIState>(ui, "Credits", "Made by the developers",
                 ("Back", () => { uiController.PlayNegativeSFX(); uiController.ReturnToTitleScreen(); }));
 

@@ -61,8 +61,11 @@ namespace UnityFramework.Terrain
             {
                 player.transform.position = startPosition;
 
-                ExecuteEvents.ExecuteDown<IHealth>(player, null, (health, data) => health.Reset());
-                ExecuteEvents.ExecuteDown<IHealth>(player, null, (health, data) => health.ResetBehaviour());
+                ExecuteEvents.ExecuteDown<IHealth>(player, null, (health, data) =>
+                {
+                    health.Reset();
+                    health.ResetBehaviour();
+                });
                 ExecuteEvents.ExecuteAcrossAndDown<ICamera>(gameObject, null, (camera, data) => camera.SetTarget(player));
                 ExecuteEvents.ExecuteDown<IAudioListener>(transform.root.gameObject, null, (audioListener, data) => audioListener.SetTarget(player));
             }

@@ -10,7 +10,7 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
+        internal bool destroyed;
         public string name { get; set; } = "";
 
         public static bool operator ==(Object a, Object b)
@@ -101,8 +101,8 @@ namespace UnityEngine
 
     public class GameObject : Object
     {
-        [NonSerialized] internal readonly List<Component> components = new List<Component>();
-        [NonSerialized] internal bool isAsset;
+        internal readonly List<Component> components = new List<Component>();
+        internal bool isAsset;
         bool active = true;
 
         public Transform transform { get; }
@@ -194,8 +194,7 @@ namespace UnityEngine
 
     public class Component : Object
     {
-        [NonSerialized] GameObject owner;
-        public GameObject gameObject { get => owner; internal set => owner = value; }
+        public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
         public new string name { get => gameObject.name; set => gameObject.name = value; }
         public T GetComponent<T>() => gameObject.GetComponent<T>();
@@ -263,7 +262,7 @@ namespace UnityEngine
         internal bool done;
         float waitUntil = -1f;
         Coroutine waitFor;
-        internal int frame = -1;
+        int frame = -1;
 
         internal Coroutine(IEnumerator routine) { this.routine = routine; }
 
