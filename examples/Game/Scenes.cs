@@ -56,7 +56,6 @@ namespace Game
             var ui = Child(game, "UI");
             var uiController = ui.AddComponent<UIController>();
             (string, Action) exit = ("Exit", () => { uiController.PlayNegativeSFX(); uiController.ExitToTitleScreen(); });
-            (string, Action)[] continueOrExit = { ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }), exit };
             uiController.selectedSFX = "event:/UI/Selected";
             uiController.positiveSFX = "event:/UI/Positive";
             uiController.negativeSFX = "event:/UI/Negative";
@@ -70,8 +69,9 @@ namespace Game
             Add<StopwatchUI>(Child(uiController.gameUIState.gameObject, "Time"));
             uiController.pauseUIState = Panel<PauseUIState>(ui, "Pause", "Paused",
                 ("Resume", () => { uiController.PlayNegativeSFX(); uiController.ReturnToGame(); }), exit);
-            uiController.gameOverUIState = Panel<UIState>(ui, "GameOver", "Game over", continueOrExit);
-            uiController.timeUpUIState = Panel<UIState>(ui, "TimeUp", "Time up", continueOrExit);
+            uiController.gameOverUIState = Panel<UIState>(ui, "GameOver", "Game over",
+                ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }), exit);
+            uiController.timeUpUIState = Panel<UIState>(ui, "TimeUp", "Time up", exit);
             uiController.creditsUIState = Panel<CreditsUIState>(ui, "Credits", "Made by the developers",
                 ("Back", () => { uiController.PlayNegativeSFX(); uiController.ReturnToTitleScreen(); }));
 

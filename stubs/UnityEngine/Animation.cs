@@ -36,9 +36,9 @@ namespace UnityEngine
     {
         /// <summary>The clips, named by the trigger that plays them.</summary>
         public List<AnimationClip> clips = new List<AnimationClip>();
-        readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-        readonly HashSet<string> triggers = new HashSet<string>();
+        [System.NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
+        [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        [System.NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
         [System.NonSerialized] AnimationClip playing;
         [System.NonSerialized] float clipTime;
         [System.NonSerialized] int nextEvent;

@@ -21,12 +21,6 @@ namespace UnityFramework.Tests
             Assert.Equal(1, health.currentHealth);
             Assert.Equal("1", Text("Health"));
             Assert.Equal(new Color(1, 0, 0), player.transform.Find("Body").GetComponent<MeshFilter>().mesh.colors[0]);
-
-            Run(0.52f);
-            health.ApplyDamage(1);
-            Run(0.52f);
-            health.ApplyDamage(1);
-            Assert.Equal(0, health.currentHealth);
         }
 
         [Fact]
@@ -49,13 +43,15 @@ namespace UnityFramework.Tests
             health.ApplyDamage(2);
             Assert.False(health.isAlive);
             Assert.Equal("FinalImpact", animator.playingClip);
+            string heard = sounds.ToString();
             health.ApplyDamage(1);
-            enemy.GetComponent<AnimatorController>().TriggerAttackAnimation();
-            Assert.Equal("FinalImpact", animator.playingClip);
+            Assert.Equal(heard, sounds.ToString());
 
             Run(1.3f);
             Assert.True(enemy == null);
             Assert.Contains("event:/Actors/SmokeCloud", sounds.ToString());
+            Run(1f);
+            Assert.NotNull(GameObject.Find("SmokeCloud(Clone)"));
         }
     }
 

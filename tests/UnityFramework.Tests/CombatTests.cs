@@ -148,7 +148,7 @@ namespace UnityFramework.Tests
         public void AHitCancelsAWarnedAttack()
         {
             StartGame();
-            GameObject enemy = SpawnEnemy(new Vector3(0, 0, 40));
+            GameObject enemy = SpawnEnemy(new Vector3(0, 0, 40)), other = SpawnEnemy(new Vector3(5, 0, 40));
             Run(0.1f);
             var animator = enemy.GetComponent<AnimatorController>();
 
@@ -158,10 +158,13 @@ namespace UnityFramework.Tests
             Run(0.5f);
 
             animator.TriggerWarningAttackAnimation();
+            other.GetComponent<AnimatorController>().TriggerWarningAttackAnimation();
             enemy.GetComponentInChildren<AgentHealth>().ApplyDamage(1);
             Assert.False(enemy.GetComponent<Animator>().GetTrigger(AnimatorTrigger.WarningAttack));
+            Assert.True(other.GetComponent<Animator>().GetTrigger(AnimatorTrigger.WarningAttack));
             Run(0.6f);
             Assert.Null(enemy.GetComponent<Animator>().playingClip);
+            Assert.Equal("Attack", other.GetComponent<Animator>().playingClip);
         }
 
         [Fact]

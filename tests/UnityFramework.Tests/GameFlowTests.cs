@@ -89,6 +89,9 @@ namespace UnityFramework.Tests
             Assert.True(ui.timeUpUIState.isEnabled);
             Assert.Equal("00:00", Text("Time"));
             Assert.Equal(Vector3.zero, WalkForward(0.3f));
+            Assert.Null(GameObject.Find("Game/UI/TimeUp/Continue"));
+            Press(Axis.Submit);
+            Assert.True(ui.mainMenuUIState.isEnabled);
         }
 
         [Fact]

@@ -110,12 +110,12 @@ namespace UnityFramework.GameObj.Actors
         }
 
         /// <summary>
-        /// Destroys the parent object, which also removes this component; the smoke child is
-        /// destroyed after 3 seconds.
+        /// Destroys the parent object, which also removes this component; the smoke stands where
+        /// it died and is destroyed after 3 seconds.
         /// </summary>
         public void SmokeCloudEfect()
         {
-            gameObject.InstantiateChildThenDestroy(smokeCloudEffect, 3);
+            gameObject.InstantiateThenDestroy(smokeCloudEffect, 3);
             Destroy(gameObject.transform.parent.gameObject);
         }
 
