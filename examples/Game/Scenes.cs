@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using FMODUnity;
 using UnityEngine;
 using UnityEngine.AI;
@@ -231,8 +232,15 @@ namespace Game
             jumpAttack.behaviours = Swing("event:/Weapons/HeavySwing");
             AnimationClip finalImpact = Clip("FinalImpact", 1.5f, (0.5f, "FallImpactEffect", null), (1f, "DeathEffectSFX", null), (1.2f, "DeathEffect", null));
             finalImpact.interruptible = false;
+            AnimationClip Loop(string parameter, params string[] step)
+            {
+                AnimationClip clip = Clip(parameter, 0.8f, step.SelectMany(m => new (float, string, int?)[] { (0.2f, m, null), (0.6f, m, null) }).ToArray());
+                clip.loop = true;
+                return clip;
+            }
             return new List<AnimationClip>
             {
+                Loop(AnimatorBool.IsStrafing, "StrafeFootstepSFX"), Loop(AnimatorFloat.Speed, "WalkFootstepSFX", "RunFootstepSFX"),
                 attack, jumpAttack,
                 Clip("Roll", 0.5f, (0f, "Roll", null), (0.3f, "RollImpactEffect", null)),
                 Clip("Backflip", 0.5f, (0f, "Backflip", null), (0.3f, "JumpImpactEffect", null), (0.3f, "JumpImpactSFX", null)),

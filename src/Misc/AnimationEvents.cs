@@ -56,6 +56,11 @@ namespace UnityFramework.Misc
             ExecuteEvents.ExecuteDown<IWeapon>(gameObject, null, (x, y) => { x.DisableCollider(); });
         }
 
+        public void WeaponSFX()
+        {
+            ExecuteEvents.ExecuteDown<IWeapon>(gameObject, null, (x, y) => { x.WeaponSFX(); });
+        }
+
         #endregion
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the game engine's Animator: not the real engine. The clips are art and missing,
-// so a scene gives plain clips: a trigger, a length, events and state behaviours.
+// so a scene gives plain clips: a trigger (or a parameter), a length, events and state behaviours.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -19,6 +19,8 @@ namespace UnityEngine
         public float length = 1f;
         /// <summary>Whether another trigger's clip may cut this one short; a death clip has no way out.</summary>
         public bool interruptible = true;
+        /// <summary>Whether the clip is named by a float or bool parameter and plays round and round while it is above 0 or true.</summary>
+        public bool loop;
         public List<AnimationEvent> events = new List<AnimationEvent>();
         public List<StateMachineBehaviour> behaviours = new List<StateMachineBehaviour>();
     }
@@ -42,6 +44,7 @@ namespace UnityEngine
         [System.NonSerialized] AnimationClip playing;
         [System.NonSerialized] float clipTime;
         [System.NonSerialized] int nextEvent;
+        [System.NonSerialized] AnimationClip looping;
 
         public float GetFloat(string name) => floats.TryGetValue(name, out float v) ? v : 0f;
         public void SetFloat(string name, float value) => floats[name] = value;
@@ -59,6 +62,7 @@ namespace UnityEngine
             triggers.Remove(name);
             Exit();
             playing = clip;
+            looping = null;
             clipTime = 0f;
             nextEvent = 0;
             foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateEnter(this, new AnimatorStateInfo(), 0);
@@ -71,21 +75,38 @@ namespace UnityEngine
             if (clip != null) foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateExit(this, new AnimatorStateInfo(), 0);
         }
 
-        /// <summary>Sends the events that are due by SendMessage, then ends the clip at its length.</summary>
+        /// <summary>Sends the events that are due, then ends the clip at its length; with no triggered clip, the first loop clip whose parameter holds plays.</summary>
         internal void Step(float deltaTime)
         {
-            if (playing == null || !enabled) return;
+            if (!enabled) return;
+            if (playing == null) { Loop(deltaTime); return; }
             AnimationClip clip = playing;
             clipTime += deltaTime;
+            SendDue(clip);
+            if (playing != clip) return;
+            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateUpdate(this, new AnimatorStateInfo(), 0);
+            if (clipTime >= clip.length) Exit();
+        }
+
+        void Loop(float deltaTime)
+        {
+            AnimationClip clip = clips.FirstOrDefault(c => c.loop && (GetFloat(c.name) > 0 || GetBool(c.name)));
+            if (clip != looping) { looping = clip; clipTime = 0f; nextEvent = 0; }
+            if (clip == null) return;
+            clipTime += deltaTime;
+            SendDue(clip);
+            if (looping == clip && clipTime >= clip.length) { clipTime -= clip.length; nextEvent = 0; }
+        }
+
+        /// <summary>Sends the clip's events that are due by SendMessage, while the clip still plays.</summary>
+        void SendDue(AnimationClip clip)
+        {
             var due = clip.events.OrderBy(e => e.time).ToList();
-            while (playing == clip && nextEvent < due.Count && due[nextEvent].time <= clipTime)
+            while ((playing ?? looping) == clip && nextEvent < due.Count && due[nextEvent].time <= clipTime)
             {
                 AnimationEvent e = due[nextEvent++];
                 gameObject.SendMessage(e.functionName, e.hasParameter ? e.intParameter : null);
             }
-            if (playing != clip) return;
-            foreach (StateMachineBehaviour b in clip.behaviours) b.OnStateUpdate(this, new AnimatorStateInfo(), 0);
-            if (clipTime >= clip.length) Exit();
         }
     }
 }

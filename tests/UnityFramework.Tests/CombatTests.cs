@@ -234,6 +234,7 @@ namespace UnityFramework.Tests
             Assert.Contains("event:/Weapons/Swing", sounds.ToString());
             Run(0.2f);
             Assert.True(weapon.GetComponent<MeshCollider>().enabled && weapon.GetComponent<TrailRenderer>().enabled);
+            Assert.Contains("event:/Weapons/Hit", sounds.ToString());
 
             player.GetComponent<AnimatorController>().TriggerImpactAnimation();
             Assert.False(weapon.GetComponent<MeshCollider>().enabled || weapon.GetComponent<TrailRenderer>().enabled);

@@ -41,6 +41,11 @@ namespace UnityFramework.Tests
             Assert.True(GameObject.Find("Game/MiniMap").GetComponent<UnityEngine.Camera>().enabled);
             Assert.Contains("event:/UI/Positive", sounds.ToString());
             Assert.True(WalkForward(0.5f).z > 2f);
+            Assert.Contains("event:/Actors/Footstep", sounds.ToString());
+            Run(0.2f);
+            string heard = sounds.ToString();
+            Run(1f);
+            Assert.Equal(heard, sounds.ToString());
         }
 
         [Fact]
