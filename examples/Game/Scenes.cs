@@ -70,6 +70,8 @@ namespace Game
             Add<StopwatchUI>(Child(uiController.gameUIState.gameObject, "Time"));
             uiController.pauseUIState = Panel<PauseUIState>(ui, "Pause", "Paused",
                 ("Resume", () => { uiController.PlayNegativeSFX(); uiController.ReturnToGame(); }), exit);
+            var sensitivity = Child(uiController.pauseUIState.gameObject, "Sensitivity").AddComponent<Slider>();
+            sensitivity.value = Settings.cameraSensitivity;
             uiController.gameOverUIState = Panel<UIState>(ui, "GameOver", "Game over",
                 ("Continue", () => { uiController.PlayPositiveSFX(); uiController.Continue(); }), exit);
             uiController.timeUpUIState = Panel<UIState>(ui, "TimeUp", "Time up", exit);
@@ -91,7 +93,7 @@ namespace Game
             eventSystem.AddComponent<EventSystem>();
             eventSystem.AddComponent<Axis>();
             Child(game, "Debug").AddComponent<DebugControls>();
-            Child(game, "Settings").AddComponent<Settings>();
+            sensitivity.onValueChanged.AddListener(Child(game, "Settings").AddComponent<Settings>().SetCameraSensitivty);
 
             GameObject player = Actor(game, "Player", Layers.Player, Layers.PlayerWeapon, impact, smoke);
             Add<Move>(player, m => Steps(m, impact, 5f));
@@ -201,7 +203,7 @@ namespace Game
                 d.collider = enemy.GetComponent<CharacterController>();
                 d.navMeshAgent = enemy.GetComponent<NavMeshAgent>();
                 d.monoBehaviours = new List<MonoBehaviour> { enemy.GetComponent<AIController>() };
-                d.gameObjects = new List<GameObject> { icon };
+                d.gameObjects = new List<GameObject> { icon, targets };
             });
             Add<DisableColliderIfRendererNotVisible>(enemy, d => d.renderer = enemy.transform.Find("Body").GetComponent<MeshRenderer>());
             return enemy;

@@ -1,5 +1,6 @@
 using FMODUnity;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityFramework.EventSystems;
 using UnityFramework.Input;
 using UnityFramework.UI.UIStates;
@@ -57,6 +58,9 @@ namespace UnityFramework.UI
             uiState.isEnabled = true;
             uiState.SetChildrenActive(true);
             uiState.SetDefaultButtonAsSelected();
+            var panel = (UIState)uiState;
+            foreach (Button button in panel.GetComponentsInChildren<Button>())
+                panel.StartCoroutine(panel.FadeInButton(button, button.GetComponentInChildren<Text>()));
 
             bool isGameInputEnabled = uiState == (IUIState)gameUIState;
             gameObject.ExecuteAcrossAndDown<IController>((controller, data) => controller.EnableGameInput(isGameInputEnabled));

@@ -67,6 +67,24 @@ namespace UnityEngine.UI
         public bool interactable { get; set; } = true;
         public Events.UnityEvent onClick { get; set; } = new Events.UnityEvent();
     }
+
+    public class Slider : Behaviour
+    {
+        float current;
+        public Events.UnityEvent<float> onValueChanged { get; } = new Events.UnityEvent<float>();
+
+        /// <summary>Kept between 0 and 1; a new value calls the listeners.</summary>
+        public float value
+        {
+            get => current;
+            set
+            {
+                if (Mathf.Clamp01(value) == current) return;
+                current = Mathf.Clamp01(value);
+                onValueChanged.Invoke(current);
+            }
+        }
+    }
 }
 
 namespace UnityEngine.Events
@@ -78,6 +96,15 @@ namespace UnityEngine.Events
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
         public void Invoke() { foreach (UnityAction call in listeners.ToArray()) call(); }
+    }
+
+    public delegate void UnityAction<T0>(T0 arg0);
+
+    public class UnityEvent<T0>
+    {
+        readonly List<UnityAction<T0>> listeners = new List<UnityAction<T0>>();
+        public void AddListener(UnityAction<T0> call) => listeners.Add(call);
+        public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in listeners.ToArray()) call(arg0); }
     }
 }
 

@@ -197,6 +197,11 @@ namespace UnityEngine
                             if (button == null || !button.isActiveAndEnabled || !button.interactable) output.WriteLine($"{w[1]} is not a button that can be clicked now");
                             else button.onClick.Invoke();
                             break;
+                        case "slide":
+                            var slider = Required(w[1]).GetComponent<UI.Slider>();
+                            if (slider == null || !slider.isActiveAndEnabled) output.WriteLine($"{w[1]} is not a slider that can be moved now");
+                            else slider.value = float.Parse(w[2], CultureInfo.InvariantCulture);
+                            break;
                         case "send":
                             if (!Required(w[1]).Deliver(w[2], w.Length > 3 ? int.Parse(w[3]) : null)) output.WriteLine($"no component of {w[1]} answers {w[2]}");
                             break;
@@ -204,7 +209,7 @@ namespace UnityEngine
                         case "show": output.Write(Show()); break;
                         case "inspect": output.Write(Inspect(Required(w[1]))); break;
                         case "quit": return;
-                        default: output.WriteLine($"unknown command: {w[0]} (hold, press, key, mouse, click, send, wait, show, inspect, quit)"); break;
+                        default: output.WriteLine($"unknown command: {w[0]} (hold, press, key, mouse, click, slide, send, wait, show, inspect, quit)"); break;
                     }
                 }
                 catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException || e is KeyNotFoundException)
@@ -223,6 +228,7 @@ namespace UnityEngine
             var s = new StringBuilder();
             foreach (UI.Text t in Active<UI.Text>().Where(t => t.enabled)) s.AppendLine($"text {Path(t.gameObject)}: {t.text}");
             foreach (UI.Button b in Active<UI.Button>()) s.AppendLine($"button {Path(b.gameObject)}{(b.interactable ? "" : " (not yet)")}");
+            foreach (UI.Slider slider in Active<UI.Slider>()) s.AppendLine($"slider {Path(slider.gameObject)}: {slider.value:0.##}");
             var selected = EventSystems.EventSystem.current?.currentSelectedGameObject;
             s.AppendLine($"selected: {(selected == null ? "none" : Path(selected))}");
             s.AppendLine($"time scale: {Time.timeScale}, target frame rate: {Application.targetFrameRate}, time: {Time.time:F2}");

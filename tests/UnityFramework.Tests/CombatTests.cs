@@ -79,10 +79,11 @@ namespace UnityFramework.Tests
 
             Assert.True(Turn(Axis.CameraHorizontal) > 10);
             Host.Hold("mouse 1", 1);
-            GameObject.Find("Game/Settings").GetComponent<Settings>().SetCameraSensitivty(0);
-            Assert.Equal(0, Turn(Axis.CameraHorizontalMouse), 3);
-            GameObject.Find("Game/Settings").GetComponent<Settings>().SetCameraSensitivty(1);
-            Assert.True(Turn(Axis.CameraHorizontalMouse) > 10);
+            float before = Turn(Axis.CameraHorizontalMouse);
+            Press(Axis.Start);
+            GameObject.Find("Game/UI/Pause/Sensitivity").GetComponent<UnityEngine.UI.Slider>().value = Settings.cameraSensitivity * 2;
+            Press(Axis.Start);
+            Assert.Equal(before * 2, Turn(Axis.CameraHorizontalMouse), 1);
         }
 
         [Fact]
@@ -221,6 +222,28 @@ namespace UnityFramework.Tests
             foreach (AgentHealth enemy in enemies) enemy.ApplyDamage(3);
             Run(2f);
             Assert.NotNull(mausoleum.GetComponentInChildren<ContainerExplosion>());
+            Assert.Equal(3, mausoleum.GetComponentsInChildren<Gem>().Length);
+        }
+
+        [Fact]
+        public void AMausoleumsEnemyOutOfTheCamerasViewIsGoneAfterFiveSecondsAndTheLastSpillsTheGems()
+        {
+            StartGame("MausoleumTile");
+            var mausoleum = map.GetComponentInChildren<Mausoleum>();
+            player.transform.position = mausoleum.transform.position - Vector3.forward * 5f;
+            Run(1f);
+            player.transform.position += Vector3.forward * 1.5f;
+            Run(0.2f);
+            AgentHealth[] enemies = mausoleum.GetComponentsInChildren<AgentHealth>();
+            enemies[0].ApplyDamage(3);
+            Transform camera = GameObject.Find("Game/Camera").transform, away = enemies[1].transform.parent;
+            away.position = camera.position - camera.forward * 10;
+
+            Run(4.6f);
+            Assert.True(away != null);
+            Run(0.4f);
+            Assert.True(away == null);
+            Run(1f);
             Assert.Equal(3, mausoleum.GetComponentsInChildren<Gem>().Length);
         }
 

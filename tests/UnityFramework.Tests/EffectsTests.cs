@@ -86,25 +86,6 @@ namespace UnityFramework.Tests
         }
 
         [Fact]
-        public void TheButtonFadesInUnscaledThenIsSelected()
-        {
-            Time.timeScale = 0;
-            new GameObject("EventSystem").AddComponent<UnityEngine.EventSystems.EventSystem>();
-            var panel = Add<UIState>(Make("Panel"));
-            GameObject go = Make("Start", panel.gameObject);
-            var text = go.AddComponent<Text>();
-            panel.defaultButton = go.AddComponent<Button>();
-
-            panel.StartCoroutine(panel.FadeInButton(panel.defaultButton, text));
-            Run(0.5f);
-            Assert.False(panel.defaultButton.interactable);
-            Assert.InRange(text.color.a, 0.4f, 0.6f);
-            Run(0.6f);
-            Assert.True(panel.defaultButton.interactable);
-            Assert.Equal(go, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
-        }
-
-        [Fact]
         public void F1ShowsTheFrameRateAndF2CapsIt()
         {
             var text = Add<Debug.DebugControls>(Make("Debug")).GetComponent<Text>();
@@ -190,22 +171,6 @@ namespace UnityFramework.Tests
             agent.transform.position = new Vector3(0, 0, -20);
             Run(0.2f);
             Assert.False(controller.enabled || cull.navMeshAgent.enabled || icon.activeSelf);
-        }
-
-        [Fact]
-        public void AnAgentWhoseTargetsAreOffIsDestroyedAfterFiveSeconds()
-        {
-            GameObject targets = Make("Targets", agent);
-            targets.AddComponent<AgentTargets>();
-            agent.AddComponent<DestroyAgentIfOutOfRange>();
-            agent.SetActive(true);
-            Run(Step);
-            targets.SetActive(false);
-
-            Run(4.88f);
-            Assert.True(agent != null);
-            Run(0.2f);
-            Assert.True(agent == null);
         }
     }
 }

@@ -77,6 +77,7 @@ namespace UnityFramework.Tests
             Assert.True(ui.gameOverUIState.isEnabled);
             Assert.Equal(Vector3.zero, WalkForward(0.3f));
 
+            Run(FadeIn);
             Host.Hold(Axis.Submit, 1);
             Run(Step);
             Host.Hold(Axis.Submit, 0);
@@ -95,8 +96,25 @@ namespace UnityFramework.Tests
             Assert.Equal("00:00", Text("Time"));
             Assert.Equal(Vector3.zero, WalkForward(0.3f));
             Assert.Null(GameObject.Find("Game/UI/TimeUp/Continue"));
+            Run(FadeIn);
             Press(Axis.Submit);
             Assert.True(ui.mainMenuUIState.isEnabled);
+        }
+
+        [Fact]
+        public void TheShownPanelsButtonsFadeInUnscaledThenTheDefaultIsSelected()
+        {
+            StartGame();
+            Press(Axis.Start);
+            GameObject resume = GameObject.Find("Game/UI/Pause/Resume");
+            UnityEngine.EventSystems.EventSystem.current.SetSelectedGameObject(null);
+
+            Run(0.5f);
+            Assert.False(resume.GetComponent<UnityEngine.UI.Button>().interactable);
+            Assert.InRange(resume.GetComponent<UnityEngine.UI.Text>().color.a, 0.4f, 0.6f);
+            Run(0.6f);
+            Assert.True(resume.GetComponent<UnityEngine.UI.Button>().interactable);
+            Assert.Equal(resume, UnityEngine.EventSystems.EventSystem.current.currentSelectedGameObject);
         }
 
         [Fact]
@@ -120,6 +138,7 @@ namespace UnityFramework.Tests
             GameObject.Find("Game/UI/MainMenu/Credits").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
             Assert.True(ui.creditsUIState.isEnabled && GameObject.Find("Game/UI/Credits/Back").activeInHierarchy);
 
+            Run(FadeIn);
             Press(Axis.Submit);
             Assert.True(ui.mainMenuUIState.isEnabled && !GameObject.Find("Game/UI/Credits/Back").activeInHierarchy);
         }

@@ -25,8 +25,11 @@ namespace UnityFramework.Tests
             map = game.GetComponentInChildren<MapGenerator>();
             player = GameObject.Find("Game/Player");
             mausoleumPrefab = map.tilePrefabs.Select(t => t.transform.Find("Mausoleum")).First(m => m != null).GetComponent<Mausoleum>();
-            Run(0.1f);
+            Run(FadeIn);
         }
+
+        /// <summary>How long a shown panel's buttons take to fade in before they can be pressed.</summary>
+        protected const float FadeIn = 1.1f;
 
         protected void StartGame(params string[] tiles)
         {
