@@ -38,7 +38,10 @@ namespace UnityFramework.Misc
             animator.SetBool(AnimatorBool.IsStrafing, isStrafing);
         }
 
-        public void TriggerAttackAnimation() { animator.SetTrigger(AnimatorTrigger.Attack); }
+        public void TriggerAttackAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.Attack);
+        }
 
         /// <summary>
         /// A new warning restarts the delay, so only one attack follows it.
@@ -51,15 +54,30 @@ namespace UnityFramework.Misc
             attackCoroutine = StartCoroutine(TriggerAfterWarning(AnimatorTrigger.Attack));
         }
 
-        public void TriggerRollAnimation() { animator.SetTrigger(AnimatorTrigger.Roll); }
+        public void TriggerRollAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.Roll);
+        }
 
-        public void TriggerBackflipAnimation() { animator.SetTrigger(AnimatorTrigger.Backflip); }
+        public void TriggerBackflipAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.Backflip);
+        }
 
-        public void TriggerJumpRightAnimation() { animator.SetTrigger(AnimatorTrigger.JumpRight); }
+        public void TriggerJumpRightAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.JumpRight);
+        }
 
-        public void TriggerJumpLeftAnimation() { animator.SetTrigger(AnimatorTrigger.JumpLeft); }
+        public void TriggerJumpLeftAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.JumpLeft);
+        }
 
-        public void TriggerJumpAttackAnimation() { animator.SetTrigger(AnimatorTrigger.JumpAttack); }
+        public void TriggerJumpAttackAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.JumpAttack);
+        }
 
         public void TriggerWarningJumpAttackAnimation()
         {
@@ -69,11 +87,20 @@ namespace UnityFramework.Misc
             jumpCoroutine = StartCoroutine(TriggerAfterWarning(AnimatorTrigger.JumpAttack));
         }
 
-        public void TriggerImpactAnimation() { animator.SetTrigger(AnimatorTrigger.Impact); }
+        public void TriggerImpactAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.Impact);
+        }
 
-        public void TriggerFinalImpactAnimation() { animator.SetTrigger(AnimatorTrigger.FinalImpact); }
+        public void TriggerFinalImpactAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.FinalImpact);
+        }
 
-        public void TriggerIntroAnimation() { animator.SetTrigger(AnimatorTrigger.Intro); }
+        public void TriggerIntroAnimation()
+        {
+            animator.SetTrigger(AnimatorTrigger.Intro);
+        }
 
         public void StopJumpCoroutinesAndResetTriggers()
         {

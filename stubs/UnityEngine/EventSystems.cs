@@ -6,10 +6,7 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { }
-    }
+    public class BaseEventData { }
 
     public static class ExecuteEvents
     {
@@ -31,7 +28,7 @@ namespace UnityEngine.EventSystems
 
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; set; }
+        public static EventSystem current { get; private set; }
         public GameObject currentSelectedGameObject { get; private set; }
 
         void OnEnable() => current = this;

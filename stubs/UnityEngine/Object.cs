@@ -27,18 +27,16 @@ namespace UnityEngine
             if (obj is not null) Host.destroyQueue.Add((obj, Time.time + t));
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Copy(original, null, null);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)Copy(original, position, rotation);
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Copy(original, position, rotation);
 
-        static Object Copy(Object original, Vector3? position, Quaternion? rotation)
+        static Object Copy(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject source = original as GameObject ?? (original as Component).gameObject;
             var map = new Dictionary<object, object>();
             GameObject copy = Clone(source, null, map);
             copy.name = source.name + "(Clone)";
-            copy.transform.localPosition = position ?? source.transform.position;
-            copy.transform.localRotation = rotation ?? source.transform.rotation;
+            copy.transform.localPosition = position;
+            copy.transform.localRotation = rotation;
             foreach (var pair in map)
                 if (pair.Key is Component from && from is not Transform)
                     CopyFields(from, (Component)pair.Value, map);
@@ -160,11 +158,11 @@ namespace UnityEngine
 
         public T GetComponentInChildren<T>() => GetComponentsInChildren<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        public T[] GetComponentsInChildren<T>()
         {
             var found = new List<T>();
             foreach (GameObject go in transform.Walk())
-                if (includeInactive || go.activeInHierarchy)
+                if (go.activeInHierarchy)
                     found.AddRange(go.components.OfType<T>().Where(c => !((Component)(object)c).destroyed));
             return found.ToArray();
         }

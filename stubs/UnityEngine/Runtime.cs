@@ -14,7 +14,7 @@ namespace UnityEngine
         public static float timeScale { get; set; } = 1f;
     }
 
-    public enum KeyCode { None, F1, F2, F12 }
+    public enum KeyCode { F1, F2, F12 }
 
     /// <summary>Axes, buttons, keys and mouse buttons are held at the values the host sets.</summary>
     public static class Input

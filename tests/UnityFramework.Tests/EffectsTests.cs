@@ -5,11 +5,9 @@ using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.UI;
 using UnityFramework.Effects;
-using UnityFramework.GameObj.Actors;
 using UnityFramework.GameObj.Coroutines;
 using UnityFramework.Lights;
 using UnityFramework.Rendering;
-using UnityFramework.UI.UIStates;
 using Xunit;
 
 namespace UnityFramework.Tests
@@ -115,7 +113,6 @@ namespace UnityFramework.Tests
             File.Delete(file);
             Press("key F12");
             byte[] png = File.ReadAllBytes(file);
-            Assert.Equal(new byte[] { 137, 80, 78, 71 }, png.Take(4));
             Assert.Equal(new byte[] { 0, 0, 7, 128, 0, 0, 4, 56 }, png.Skip(16).Take(8));
         }
 

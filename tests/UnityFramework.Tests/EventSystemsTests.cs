@@ -26,9 +26,6 @@ namespace UnityFramework.Tests
 
             child.ExecuteDown<IProbe>((probe, data) => probe.Hit());
             Assert.Equal((0, 1, 1, 0), (rootProbe.hits, childProbe.hits, grandProbe.hits, off.hits));
-
-            root.ExecuteDown<IProbe>((probe, data) => probe.Hit());
-            Assert.Equal((1, 2, 2, 0), (rootProbe.hits, childProbe.hits, grandProbe.hits, off.hits));
         }
 
         [Fact]

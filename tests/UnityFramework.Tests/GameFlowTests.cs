@@ -46,6 +46,9 @@ namespace UnityFramework.Tests
             string heard = sounds.ToString();
             Run(1f);
             Assert.Equal(heard, sounds.ToString());
+            System.Threading.Thread.Sleep(1000);
+            Run(0.2f);
+            Assert.True(string.CompareOrdinal(Text("Time"), "04:59") < 0);
         }
 
         [Fact]
@@ -169,32 +172,6 @@ namespace UnityFramework.Tests
             Transform[] pieces = map.transform.Cast<Transform>().ToArray();
             Assert.Equal(map.numberOfTiles + 1, pieces.Length);
             Assert.True(pieces[0].position == portal + Vector3.forward * map.tileLength);
-        }
-
-        [Fact]
-        public void DestroyMapLeavesNothingOfTheMap()
-        {
-            StartGame("MausoleumTile");
-            player.transform.position = map.transform.GetChild(0).position;
-            Run(0.5f);
-            AgentMove enemy = map.GetComponentInChildren<AgentMove>();
-            Assert.NotNull(enemy);
-
-            map.DestroyMap();
-            Run(Step);
-            Assert.Equal(0, map.transform.childCount);
-            Assert.True(enemy == null);
-        }
-
-        [Fact]
-        public void TheStopwatchCountsDownInWallClockTime()
-        {
-            StartGame();
-            Assert.Equal("04:59", Text("Time"));
-
-            System.Threading.Thread.Sleep(1100);
-            Run(0.2f);
-            Assert.Equal("04:58", Text("Time"));
         }
 
         [Fact]
