@@ -234,9 +234,9 @@ namespace Game
             jumpAttack.behaviours = Swing("event:/Weapons/HeavySwing");
             AnimationClip finalImpact = Clip("FinalImpact", 1.5f, (0.5f, "FallImpactEffect", null), (1f, "DeathEffectSFX", null), (1.2f, "DeathEffect", null));
             finalImpact.interruptible = false;
-            AnimationClip Loop(string parameter, params string[] step)
+            AnimationClip Loop(string parameter, params string[] methods)
             {
-                AnimationClip clip = Clip(parameter, 0.8f, step.SelectMany(m => new (float, string, int?)[] { (0.2f, m, null), (0.6f, m, null) }).ToArray());
+                AnimationClip clip = Clip(parameter, 0.8f, methods.SelectMany(m => new (float, string, int?)[] { (0.2f, m, null), (0.6f, m, null) }).ToArray());
                 clip.loop = true;
                 return clip;
             }

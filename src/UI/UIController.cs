@@ -44,7 +44,8 @@ namespace UnityFramework.UI
         }
 
         /// <summary>
-        /// Player input is on only while the game panel is shown.
+        /// The shown panel's buttons fade in before they can be pressed. Player input is on only
+        /// while the game panel is shown.
         /// </summary>
         private void Show(IUIState newUIState)
         {

@@ -36,7 +36,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>The clips, named by the trigger that plays them.</summary>
+        /// <summary>The clips, named by the trigger that plays them, or a loop's parameter.</summary>
         public List<AnimationClip> clips = new List<AnimationClip>();
         [System.NonSerialized] readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         [System.NonSerialized] readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();

@@ -76,9 +76,10 @@ namespace UnityEngine.UI
             get => current;
             set
             {
-                if (Mathf.Clamp01(value) == current) return;
-                current = Mathf.Clamp01(value);
-                onValueChanged.Invoke(current);
+                value = Mathf.Clamp01(value);
+                if (value == current) return;
+                current = value;
+                onValueChanged.Invoke(value);
             }
         }
     }
