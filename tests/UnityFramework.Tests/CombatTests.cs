@@ -206,13 +206,22 @@ namespace UnityFramework.Tests
             Assert.Empty(map.GetComponentsInChildren<Gem>());
         }
 
-        [Fact]
-        public void TheMausoleumSpawnsEnemiesAndSpillsGemsWhenTheyAreGone()
+        /// <summary>Walks the player into a map of mausoleums once the camera has caught up with it.</summary>
+        Mausoleum EnterMausoleum()
         {
             StartGame("MausoleumTile");
             var mausoleum = map.GetComponentInChildren<Mausoleum>();
-            player.transform.position = mausoleum.transform.position - Vector3.forward * 3.5f;
+            player.transform.position = mausoleum.transform.position - Vector3.forward * 5f;
+            Run(1f);
+            player.transform.position += Vector3.forward * 1.5f;
             Run(0.2f);
+            return mausoleum;
+        }
+
+        [Fact]
+        public void TheMausoleumSpawnsEnemiesAndSpillsGemsWhenTheyAreGone()
+        {
+            Mausoleum mausoleum = EnterMausoleum();
 
             Assert.True(mausoleum.chest == null);
             AgentHealth[] enemies = mausoleum.GetComponentsInChildren<AgentHealth>();
@@ -228,12 +237,7 @@ namespace UnityFramework.Tests
         [Fact]
         public void AMausoleumsEnemyOutOfTheCamerasViewIsGoneAfterFiveSecondsAndTheLastSpillsTheGems()
         {
-            StartGame("MausoleumTile");
-            var mausoleum = map.GetComponentInChildren<Mausoleum>();
-            player.transform.position = mausoleum.transform.position - Vector3.forward * 5f;
-            Run(1f);
-            player.transform.position += Vector3.forward * 1.5f;
-            Run(0.2f);
+            Mausoleum mausoleum = EnterMausoleum();
             AgentHealth[] enemies = mausoleum.GetComponentsInChildren<AgentHealth>();
             enemies[0].ApplyDamage(3);
             Transform camera = GameObject.Find("Game/Camera").transform, away = enemies[1].transform.parent;
