@@ -95,7 +95,7 @@ namespace UnityFramework.Input
                 else
                 {
                     // Fall off the speed in a linear way based on the time passed since the last frame
-                    currentSpeed -= fallOffSpeed * Time.deltaTime;
+                    currentSpeed = Mathf.Clamp01(currentSpeed - fallOffSpeed * Time.deltaTime);
 
                     // Provide a local note to the animation controller to update the animation parameters
                     ExecuteEvents.Execute<IAnimator>(gameObject, null, (a, b) => a.SetAnimatorSpeed(currentSpeed));

@@ -32,13 +32,15 @@ namespace UnityFramework.Lights
 
         public IEnumerator GrowLightCoroutine()
         {
-            // The loop stops below range, so the last value set may fall short of range.
+            // The loop stops below range, so range itself is set once it ends.
             for (float i = 0; i < range; i += speed * Time.deltaTime)
             {
                 light.range = i;
 
                 yield return null;
             }
+
+            light.range = range;
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace UnityFramework.Mesh
                     int vertexTotal = vertexCount + meshFilters[i].sharedMesh.vertexCount;
                     // An over-limit mesh closes the current group and starts the next, e.g. 30000
                     // plus 5000 flushes 30000 and starts at 5000.
-                    if (vertexTotal > 32767)
+                    if (vertexTotal > 32767 && combineInstances.Count > 0)
                     {
                         UnityEngine.Mesh newMesh = new UnityEngine.Mesh();
                         newMesh.CombineMeshes(combineInstances.ToArray());

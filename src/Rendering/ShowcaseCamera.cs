@@ -103,6 +103,7 @@ namespace UnityFramework.Rendering
                 RenderTexture.active = null;
                 Destroy(renderTexture);
                 byte[] bytes = texture2D.EncodeToPNG();
+                Destroy(texture2D);
 
                 // Every shot writes to the same file name, so each new shot replaces the last one.
                 string filePath = string.Format("{0}/Screenshots/SwordsAndShadows.png", Application.dataPath);

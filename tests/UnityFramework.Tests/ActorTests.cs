@@ -89,6 +89,10 @@ namespace UnityFramework.Tests
 
             Assert.True(new Vector3(move.speed * Step, 0, 0) == move.transform.position);
             Assert.True(move.transform.forward.x > 0);
+
+            move.SwitchState(new AgentDefaultMoveState());
+            move.Locomotion(0, 1, 1);
+            Assert.Equal(0, move.navMeshAgent.speed);
         }
 
         [Fact]

@@ -161,13 +161,17 @@ namespace UnityFramework.Tests
             var cull = Add<DisableIfOutsideCamFrust>(agent, d => { d.collider = controller; d.navMeshAgent = agent.AddComponent<NavMeshAgent>(); d.gameObjects.Add(icon); });
             var renderer = agent.AddComponent<MeshRenderer>();
             Add<DisableColliderIfRendererNotVisible>(agent, d => d.renderer = renderer);
+            GameObject rock = Make("Rock", agent);
+            Box(rock);
+            var sphere = rock.AddComponent<SphereCollider>();
+            Add<DisableColliderIfRendererNotVisible>(rock, d => d.renderer = rock.AddComponent<MeshRenderer>());
             agent.SetActive(true);
             Run(0.2f);
-            Assert.True(controller.enabled && cull.navMeshAgent.enabled && icon.activeSelf);
+            Assert.True(controller.enabled && sphere.enabled && cull.navMeshAgent.enabled && icon.activeSelf);
 
             agent.transform.position = new Vector3(0, 0, -20);
             Run(0.2f);
-            Assert.False(controller.enabled || cull.navMeshAgent.enabled || icon.activeSelf);
+            Assert.False(controller.enabled || sphere.enabled || cull.navMeshAgent.enabled || icon.activeSelf);
         }
     }
 }

@@ -46,6 +46,7 @@ namespace UnityFramework.Tests
             string heard = sounds.ToString();
             Run(1f);
             Assert.Equal(heard, sounds.ToString());
+            Assert.Equal(0, player.GetComponent<Animator>().GetFloat("Speed"));
             System.Threading.Thread.Sleep(1000);
             Run(0.2f);
             Assert.True(string.CompareOrdinal(Text("Time"), "04:59") < 0);

@@ -9,6 +9,13 @@ namespace UnityFramework.GameObj.Actors
 	{
 		public bool isNavMeshAgentEnabled = true;
 
+		float maxSpeed;
+
+		public void Awake()
+		{
+			maxSpeed = speed;
+		}
+
 		public void Start()
 		{
 			base.Start();
@@ -66,10 +73,8 @@ namespace UnityFramework.GameObj.Actors
 		//Locomotion
 		public IEnumerator SetSpeed()
 		{
-			// Speed at coroutine start is the base; every 2 s speed is redrawn within ±0.75 of it,
-			// e.g. base 4 gives 3.25–4.75.
-			float maxSpeed = speed;
-
+			// Speed at Awake is the base; every 2 s speed is redrawn within ±0.75 of it, e.g. base 4
+			// gives 3.25–4.75.
 			while(true)
 			{
 				//Defaults Speed

@@ -94,7 +94,7 @@ namespace UnityFramework.GameObj.Actors
             {
                 // The call goes through IMoveState. Each state class lists IMoveState again, so
                 // its own "new" Locomotion runs, not the DefaultMoveState one.
-                moveState.Locomotion(characterController, null, target, speed * currentSpeed, x, z);
+                moveState.Locomotion(characterController, navMeshAgent, target, speed * currentSpeed, x, z);
             }
         }
         #endregion

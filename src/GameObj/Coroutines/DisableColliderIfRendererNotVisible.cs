@@ -11,7 +11,7 @@ namespace UnityFramework.GameObj.Coroutines
 
 		public void Awake()
 		{
-			collider = GetComponent<CharacterController>();
+			collider = GetComponent<Collider>();
 		}
 
 		public void OnEnable()

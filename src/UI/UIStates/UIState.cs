@@ -81,6 +81,9 @@ namespace UnityFramework.UI.UIStates
                 text.color = newColor;
                 yield return null;
             }
+
+            newColor.a = 1f;
+            text.color = newColor;
         }
 
 
